@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class WaterInterface : MonoBehaviour
+{
+    private Ocean instance;
+
+    // Start is called before the first frame update
+    private void Start( )
+    {
+        this.instance = GetComponent<Ocean>( );
+    }
+
+    public float GetWaterHeightAtLocation( float x, float z )
+    {
+        // Every location reads as height 0, whatever x and z are.
+        return 0;
+    }
+}
