@@ -235,7 +235,7 @@ public class BoatController : MonoBehaviour
 			// Invoke keeps running after this component is disabled below, so the blast still
 			// shows.
 			this.Invoke ("showBlast", 1);
-			this.GetComponent<Buoyancy> ().enabled = false;
+			this.GetComponent<Boyant> ().enabled = false;
 			// Disabling this script runs OnDisable, which fades the wake material over 2 seconds.
 			this.GetComponent<BoatController> ().enabled = false;
 			this.GetComponent<BoxCollider> ().enabled = false;

@@ -78,11 +78,11 @@ public class IngameUiManager : MonoBehaviour
 
         if (PlayerPrefs.HasKey("TruckID"))
         {
-            Instantiate(playerObj, playerPos.transform.position, playerPos.transform.rotation);
+            Players[PlayerPrefs.GetInt("TruckID")] = Instantiate(playerObj, playerPos.transform.position, playerPos.transform.rotation);
         }
         else
         {
-            Instantiate(Resources.Load("Player1"), playerPos.transform.position, playerPos.transform.rotation);
+            Players[PlayerPrefs.GetInt("TruckID")] = Instantiate(Resources.Load("Player1"), playerPos.transform.position, playerPos.transform.rotation) as GameObject;
         }
         // Fades the black overlay from opaque to clear over 2 s after a 1 s delay.
         iTween.ValueTo(gameObject, iTween.Hash("from", 1, "to", 0, "time", 2, "delay", 1, "onupdatetarget", gameObject, "onupdate", "fadeOut", "easetype", iTween.EaseType.easeOutQuad));
@@ -369,7 +369,7 @@ public class IngameUiManager : MonoBehaviour
         {
             Players[PlayerPrefs.GetInt("TruckID")].GetComponent<BoatController>().blastEffect.SetActive(true);
             Players[PlayerPrefs.GetInt("TruckID")].GetComponent<BoatController>().enabled = false;
-            Players[PlayerPrefs.GetInt("TruckID")].GetComponent<Buoyancy>().enabled = false;
+            Players[PlayerPrefs.GetInt("TruckID")].GetComponent<Boyant>().enabled = false;
             levelFailText = "Engine Burst, Leave the Ship now!!";
         }
         else

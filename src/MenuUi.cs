@@ -73,6 +73,10 @@ public class MenuUi : MonoBehaviour {
     {
         menuUI[5].SetActive(true);
     }
+    void displayTapBtn()
+    {
+        menuUI[6].SetActive(true);
+    }
     void init()
     {
         StartCoroutine("menuSoundEffects");
