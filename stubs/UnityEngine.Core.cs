@@ -172,6 +172,8 @@ namespace UnityEngine
             return default(T);
         }
 
+        public T[] GetComponents<T>() => components.OfType<T>().ToArray();
+
         public T AddComponent<T>() where T : Component, new() => (T)AddComponent(typeof(T));
 
         internal Component AddComponent(Type type)
