@@ -46,7 +46,7 @@ namespace UnityEngine
 
         public static void Reset()
         {
-            foreach (GameObject o in objects)
+            foreach (GameObject o in objects.ToArray())
             {
                 MarkDestroyed(o);
             }
