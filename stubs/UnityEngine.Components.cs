@@ -32,7 +32,6 @@ namespace UnityEngine
         public float mass = 1;
         public float drag;
         public float angularDrag = 0.05f;
-        public bool useGravity = true;
         public bool isKinematic;
         public RigidbodyConstraints constraints;
         public Vector3 velocity;
@@ -48,7 +47,7 @@ namespace UnityEngine
         {
             if (!isKinematic)
             {
-                velocity += (force / mass + (useGravity ? new Vector3(0, -9.81f, 0) : Vector3.zero)) * dt;
+                velocity += (force / mass + new Vector3(0, -9.81f, 0)) * dt;
                 velocity *= Mathf.Clamp01(1 - drag * dt);
                 angularVelocity += torque / mass * dt;
                 angularVelocity *= Mathf.Clamp01(1 - angularDrag * dt);
