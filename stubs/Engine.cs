@@ -114,12 +114,8 @@ namespace UnityEngine
             Time.unscaledDeltaTime = FrameTime;
             Time.deltaTime = FrameTime * Time.timeScale;
             Time.now += Time.deltaTime;
-            foreach (MonoBehaviour mb in Live(false))
+            foreach (MonoBehaviour mb in Live(false).Where(Runs))
             {
-                if (mb.destroyed || !mb.enabled || !mb.gameObject.activeInHierarchy)
-                {
-                    continue;
-                }
                 mb.started = true;
                 Call(mb, "Start");
             }
@@ -179,17 +175,16 @@ namespace UnityEngine
             }
         }
 
-        static IEnumerable<MonoBehaviour> Live(bool started) =>
-            behaviours.Where(b => !b.destroyed && b.awoken && b.started == started && b.enabled && b.gameObject.activeInHierarchy).ToArray();
+        // Checked again as each is called: an earlier callback may have turned it off.
+        static bool Runs(MonoBehaviour b) => !b.destroyed && b.enabled && b.gameObject.activeInHierarchy;
+
+        static IEnumerable<MonoBehaviour> Live(bool started) => behaviours.Where(b => b.awoken && b.started == started && Runs(b)).ToArray();
 
         static void Broadcast(string method)
         {
-            foreach (MonoBehaviour mb in Live(true))
+            foreach (MonoBehaviour mb in Live(true).Where(Runs))
             {
-                if (!mb.destroyed && mb.enabled && mb.gameObject.activeInHierarchy)
-                {
-                    Call(mb, method);
-                }
+                Call(mb, method);
             }
         }
 
