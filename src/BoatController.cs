@@ -231,6 +231,7 @@ public class BoatController : MonoBehaviour
 				this.GetComponent<Rigidbody>().drag = 10f;
 				SoundManager.instance.PlayOneShot (SoundManager.Sounds.DASH);
 			}
+			Destroy (po);
 		} else if (!isBuoy) {
 			// Invoke keeps running after this component is disabled below, so the blast still
 			// shows.

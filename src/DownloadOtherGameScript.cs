@@ -30,8 +30,9 @@ public class DownloadOtherGameScript : MonoBehaviour {
 		{
 			if(showDownloadOtherGamesImage[i].gameObject.activeInHierarchy)
 			{
-				// Reuses the current sprite's rect and pivot for the downloaded texture.
-				showDownloadOtherGamesImage[i].sprite=Sprite.Create(ReadXML.imgDownloadOtherGame[i],new Rect(showDownloadOtherGamesImage[i].sprite.rect),showDownloadOtherGamesImage[i].sprite.pivot);
+				// Reuses the current sprite's rect and pivot for the downloaded texture; the pivot is read in
+				// pixels and handed back as a fraction of the rect.
+				showDownloadOtherGamesImage[i].sprite=Sprite.Create(ReadXML.imgDownloadOtherGame[i],new Rect(showDownloadOtherGamesImage[i].sprite.rect),new Vector2(showDownloadOtherGamesImage[i].sprite.pivot.x/showDownloadOtherGamesImage[i].sprite.rect.width,showDownloadOtherGamesImage[i].sprite.pivot.y/showDownloadOtherGamesImage[i].sprite.rect.height));
 			}
 		}
 	}
