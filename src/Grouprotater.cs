@@ -2,41 +2,41 @@ using UnityEngine;
 
 public class Grouprotater : MonoBehaviour {
 
-	public UnityEngine.GameObject Rotateobject;// Rotateobject
-	public  UnityEngine.GameObject Rotaterparent;
+	public GameObject Rotateobject;
+	public  GameObject Rotaterparent;
 	public string Axis; 
 	public float Timetofinish;
 	public float Rotvalue;
-	public UnityEngine.GameObject Group1;
-	public UnityEngine.GameObject Group2;
-	public UnityEngine.GameObject Diablecollidergrp;
-	UnityEngine.GameObject childcircle;
+	public GameObject Group1;
+	public GameObject Group2;
+	public GameObject Diablecollidergrp;
+	GameObject childcircle;
 
 	void  Start (){
 		// Group1 must have a child "Circle" with a child "circleround", or Start throws.
 		childcircle = Group1.transform.Find("Circle").transform.Find("circleround").gameObject;
 
 	}
-	void  OnTriggerEnter ( UnityEngine.Collider col  ){
+	void  OnTriggerEnter ( Collider col  ){
 
 		// Works only while the parent is kinematic. Clearing that flag below stops a second wheel
 		// contact from starting the rotation again.
-		if(Rotaterparent.GetComponent<UnityEngine.Rigidbody>().isKinematic)
+		if(Rotaterparent.GetComponent<Rigidbody>().isKinematic)
 		{
 			if( col.gameObject.name == "front wheel" || col.gameObject.name == "rear wheel")
 			{
 				
 				iTween.RotateTo(Rotateobject,iTween.Hash(Axis ,Rotvalue,"time", Timetofinish,"easeType","easeInExpo"));
-				Rotaterparent.GetComponent<UnityEngine.Rigidbody>().isKinematic = false;
-				Diablecollidergrp.transform.GetComponent<UnityEngine.Collider>().enabled=false;
+				Rotaterparent.GetComponent<Rigidbody>().isKinematic = false;
+				Diablecollidergrp.transform.GetComponent<Collider>().enabled=false;
 				print(" nop fo time" );
 
 			}
 		}
 		if(col.gameObject.name=="Flashend" )
 		{
-			Rotaterparent.GetComponent<UnityEngine.Rigidbody>().isKinematic=true;
-			GetComponent<UnityEngine.Collider>().enabled=false;
+			Rotaterparent.GetComponent<Rigidbody>().isKinematic=true;
+			GetComponent<Collider>().enabled=false;
 			// The circle is detached from its parent before its own rotation, and this trigger is
 			// disabled so it cannot fire again.
 			childcircle.transform.parent=null;
