@@ -30,7 +30,7 @@ public class BoatController : MonoBehaviour
 	public Material reverseParticleMat;
 	public GameObject blastEffect;
 	public bool isBuoy;
-	float temp;
+	float steering;
 	float speedTemp;
 	int index;
 
@@ -67,8 +67,8 @@ public class BoatController : MonoBehaviour
 			Vector3 localTarget = transform.InverseTransformPoint (wayPoint [index].transform.position);
 			// Dividing by the distance keeps steering in -1..1 and signed by side: a target at
 			// local (5, 0, 5) gives about 0.707.
-			temp = localTarget.x / localTarget.magnitude;
-			setInputs (1.0f, temp);
+			steering = localTarget.x / localTarget.magnitude;
+			setInputs (1.0f, steering);
 		}
 	}
 
@@ -198,9 +198,9 @@ public class BoatController : MonoBehaviour
 		if (isPlayer) {
 			// The first contact point is used, so a collision must report at least one contact.
 			CreateParticleOnCollision(other.contacts[0].point);
-			var po = new GameObject();
-			po.transform.position = other.contacts [0].point;
-			po.transform.parent = this.transform;
+			var contactPoint = new GameObject();
+			contactPoint.transform.position = other.contacts [0].point;
+			contactPoint.transform.parent = this.transform;
 			if (other.gameObject.tag == "Bouy") {
 				Destroy (other.gameObject);
 				IngameUiManager.instance.damageControl (0.2f);
@@ -231,7 +231,7 @@ public class BoatController : MonoBehaviour
 				this.GetComponent<Rigidbody>().drag = 10f;
 				SoundManager.instance.PlayOneShot (SoundManager.Sounds.DASH);
 			}
-			Destroy (po);
+			Destroy (contactPoint);
 		} else if (!isBuoy) {
 			// Invoke keeps running after this component is disabled below, so the blast still
 			// shows.

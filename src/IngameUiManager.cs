@@ -102,7 +102,7 @@ public class IngameUiManager : MonoBehaviour
         // instance is assigned in Start, so it is set only after every Awake has run.
         instance = this;
         tempTime = Time.time;
-        newValue = 1;
+        fuelAmount = 1;
         parking = GameObject.Find("ParkHere");
 
         if (GoogleMobileAdsDemoScript.instance && GoogleMobileAdsDemoScript.instance.bannerView != null)
@@ -168,7 +168,7 @@ public class IngameUiManager : MonoBehaviour
 
     public void Refueling()
     {
-        newValue = 1;
+        fuelAmount = 1;
     }
 
 
@@ -179,9 +179,9 @@ public class IngameUiManager : MonoBehaviour
         {
             // Drains 0.005 per second, so a full tank lasts 200 s. The drain follows scaled time,
             // so during OnPause it runs at 1%.
-            newValue -= 0.005f * Time.deltaTime;
-            fuelBar.fillAmount = newValue;
-            if (newValue < 0.3f)
+            fuelAmount -= 0.005f * Time.deltaTime;
+            fuelBar.fillAmount = fuelAmount;
+            if (fuelAmount < 0.3f)
             {
                 fuelBar.color = new Color(1, 0, 0, 1);
             }
@@ -190,7 +190,7 @@ public class IngameUiManager : MonoBehaviour
                 fuelBar.color = new Color(1, 1, 1, 1);
             }
 
-            if (newValue <= 0)
+            if (fuelAmount <= 0)
             {
                 StartCoroutine("showLevelFailedScreen");
                 // Set in the same frame so later frames do not start the coroutine again.
@@ -207,7 +207,7 @@ public class IngameUiManager : MonoBehaviour
 
 
     }
-    private float newValue = 1;
+    private float fuelAmount = 1;
 
 
     public IEnumerator playCaptainsVoice(int speechNo)
@@ -257,9 +257,9 @@ public class IngameUiManager : MonoBehaviour
         Time.timeScale = 0.01f;
     }
 
-    public void OnButtonClick(string _str)
+    public void OnButtonClick(string btnName)
     {
-        switch (_str)
+        switch (btnName)
         {
             case "pHOME":
                 Time.timeScale = 1f;

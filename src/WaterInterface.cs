@@ -2,12 +2,12 @@ using UnityEngine;
 
 public class WaterInterface : MonoBehaviour
 {
-    private Ocean instance;
+    private Ocean ocean;
 
     // Start is called before the first frame update
     private void Start( )
     {
-        this.instance = GetComponent<Ocean>( );
+        this.ocean = GetComponent<Ocean>( );
     }
 
     public float GetWaterHeightAtLocation( float x, float z )
