@@ -32,7 +32,7 @@ public class DownloadOtherGameScript : MonoBehaviour {
 			{
 				// Reuses the current sprite's rect and pivot for the downloaded texture; the pivot is read in
 				// pixels and handed back as a fraction of the rect.
-				showDownloadOtherGamesImage[i].sprite=Sprite.Create(ReadXML.imgDownloadOtherGame[i],new Rect(showDownloadOtherGamesImage[i].sprite.rect),new Vector2(showDownloadOtherGamesImage[i].sprite.pivot.x/showDownloadOtherGamesImage[i].sprite.rect.width,showDownloadOtherGamesImage[i].sprite.pivot.y/showDownloadOtherGamesImage[i].sprite.rect.height));
+				showDownloadOtherGamesImage[i].sprite=Sprite.Create(ReadXML.imgDownloadOtherGame[i],showDownloadOtherGamesImage[i].sprite.rect,new Vector2(showDownloadOtherGamesImage[i].sprite.pivot.x/showDownloadOtherGamesImage[i].sprite.rect.width,showDownloadOtherGamesImage[i].sprite.pivot.y/showDownloadOtherGamesImage[i].sprite.rect.height));
 			}
 		}
 	}
